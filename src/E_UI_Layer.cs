@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// 层级
+/// </summary>
+public enum E_UI_Layer
+{
+    Bot,
+    Mid,
+    Top,
+    System
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IBeBomb
+{
+    void BeBomb(Vector3 pos);
+}

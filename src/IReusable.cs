@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface IReusable
+{
+    void OnSpawn();
+    void OnUnSpawn();
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum ItemType
+{
+    OtherCar,
+    Chicken,
+    Quilt,
+    Bar
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum ResolutionType
+{
+    little,mid,big
+}
