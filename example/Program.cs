@@ -116,13 +116,8 @@ public static class Program
         (player.speed, player.rb, player.variableJoystick) = (10, player.GetComponent<Rigidbody>(), Stick<VariableJoystick>("VariableJoystick", null, 450, 150));
     }
 
-    static IEnumerable<GameObject> All(GameObject go) =>
-        go.activeSelf ? go.transform.Cast<Transform>().SelectMany(t => All(t.gameObject)).Prepend(go) : [];
-
-    static IEnumerable<GameObject> Live() => PlayerLoop.roots.ToArray().SelectMany(All);
-
     static GameObject Find(string name) =>
-        Live().FirstOrDefault(go => go.name == name || go.name == name + "(Clone)") ?? throw new Exception("no active " + name);
+        PlayerLoop.Active().FirstOrDefault(go => go.name == name || go.name == name + "(Clone)") ?? throw new Exception("no active " + name);
 
     /// <summary>
     /// Runs one command, then one frame (frames N runs N), and returns the status line.
@@ -159,7 +154,7 @@ public static class Program
                 second.SendMessage("OnTriggerEnter2D", first.GetComponent<Collider2D>());
                 break;
             case "call":
-                var target = Live().SelectMany(go => go.GetComponents<MonoBehaviour>()).First(b => b.GetType().Name == a[1]);
+                var target = PlayerLoop.Active().SelectMany(go => go.GetComponents<MonoBehaviour>()).First(b => b.GetType().Name == a[1]);
                 var method = target.GetType().GetMethod(a[2]);
                 var args = method.GetParameters().Select((p, i) => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, a[3 + i]) : Convert.ChangeType(a[3 + i], p.ParameterType)).ToArray();
                 if (method.Invoke(target, args) is IEnumerator routine) target.StartCoroutine(routine);
@@ -179,7 +174,7 @@ public static class Program
     static string Status()
     {
         var parts = new List<string> { $"{SceneManager.GetActiveScene().name} frame {Time.frameCount}" };
-        var live = Live().ToList();
+        var live = PlayerLoop.Active().ToList();
         void Each<T>(Func<T, string> show) => parts.AddRange(live.Select(go => go.GetComponent<T>()).Where(c => c != null).Select(show));
         Each<Car>(car => $"car {P(car.transform.position)} lane {car.posType} {car.sprits[0].sortingLayerName} wheel {car.Wheels.GetChild(0).eulerAngles.z:0}"
             + $" HP {car.HP} quilt {car.quiltNum} cake {car.cakeNum} fly {car.isFly} space {car.isSpace} lock {car.isLock}");
