@@ -34,6 +34,7 @@ public class EnemyCreatManager : MonoBehaviour
     void Start()
     {
         creatTime = Random.Range(minEnemyTime, maxEnemyTime);
+        creatBarTime = Random.Range(minBarTime, maxBarTime);
         Y_PosArry[0] = upTrans.position.y;
         Y_PosArry[1] = middleTrans.position.y;
         Y_PosArry[2] = downTrans.position.y;
