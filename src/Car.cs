@@ -161,7 +161,7 @@ public class Car : MonoSingleton<Car>
         // within 0.1 units. isLock stays true afterwards.
         while (Vector2.Distance(originPos, transform.position) >= 0.1f)
         {
-            Vector2 dir = (Vector2)(originPos - transform.position).normalized;
+            Vector2 dir = (originPos - transform.position).normalized;
             transform.Translate(dir * speed * Time.deltaTime);
 
             yield return 0;
